@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Client_App.Interfaces.Logger;
 using Microsoft.EntityFrameworkCore;
 using Models;
 using Models.Collections;
@@ -15,6 +16,11 @@ namespace Client_App.DBAPIFactory
     /// </summary>
     public static partial class EssenceMethods
     {
+        /// <summary>
+        /// методы Отчёта, через которые работает программа
+        /// </summary>
+        public static readonly IEssenceMethods<Report> ReportEssence = new ReportEssenceMethods();
+
         /// <summary>
         /// РЕАЛИЗУЕТ ожидаемое поведение при работе с Отчётом и получения его из БД
         /// </summary>
