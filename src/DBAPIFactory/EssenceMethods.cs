@@ -32,7 +32,7 @@ namespace Client_App.DBAPIFactory
             /// <param name="t_cabinet"> Кабинет который выбран для этого окна </param>
             public async Task<List<T>> GetAllAsync<T>(object t_cabinet) where T : class
             {
-                DBModel model = new(t_cabinet);
+                await using DBModel model = new(t_cabinet);
                 List<T> result = new();
                 try
                 {
@@ -59,7 +59,7 @@ namespace Client_App.DBAPIFactory
             { 
                 try
                 {
-                    DBModel model = new(t_cabinet);
+                    await using DBModel model = new(t_cabinet);
                     Report? obj;
                     // The cabinet type decides which record table holds the date: BON_Records for
                     // SPR_Cabinet, SPR_Records otherwise.
