@@ -36,10 +36,9 @@ namespace Client_App.DBAPIFactory
                 List<T> result = new();
                 try
                 {
-                    var task = model.Reports.ToListAsync();
                     // OfType<T> drops every report when T is not Report or a base of it, giving an
                     // empty list.
-                    result = (await task).OfType<T>().ToList();
+                    result = (await model.Reports.ToListAsync()).OfType<T>().ToList();
                 }
                 catch(Exception ex)
                 {
