@@ -64,13 +64,13 @@ namespace Client_App.DBAPIFactory
                     // SPR_Cabinet, SPR_Records otherwise.
                     if (t_cabinet is SPR_Cabinet) 
                     {
-                        var tasks = from x in model.BON_Records where x.ID == id select x.Date_report;
+                        var dates = from x in model.BON_Records where x.ID == id select x.Date_report;
                         // Count() and First() each send a separate query; if the record is
                         // missing, a new report dated now is returned instead of null.
-                        if (tasks.Count() > 0)
+                        if (dates.Count() > 0)
                         {
-                            var task = from x in model.Reports where x.Date_report == tasks.First() select x;
-                            obj = await task.FirstOrDefaultAsync();
+                            var query = from x in model.Reports where x.Date_report == dates.First() select x;
+                            obj = await query.FirstOrDefaultAsync();
                             // A date with no stored report yields an empty Report with no date
                             // set, not null.
                             if (obj == null)
@@ -89,11 +89,11 @@ namespace Client_App.DBAPIFactory
                     }
                     else
                     {
-                        var tasks = from x in model.SPR_Records where x.ID == id select x.Date_report;
-                        if (tasks.Count() > 0)
+                        var dates = from x in model.SPR_Records where x.ID == id select x.Date_report;
+                        if (dates.Count() > 0)
                         {
-                            var task = from x in model.Reports where x.Date_report == tasks.First() select x;
-                            obj = await task.FirstOrDefaultAsync();
+                            var query = from x in model.Reports where x.Date_report == dates.First() select x;
+                            obj = await query.FirstOrDefaultAsync();
                             if (obj == null)
                                 obj = new Report();
                             return obj as T;
@@ -113,10 +113,10 @@ namespace Client_App.DBAPIFactory
                     // own; it queries today's date rather than the record's.
                     await using(DBModel model = new(t_cabinet))
                     {
-                        var tasks = from x in model.Reports where x.Date_report == DateTime.Today.Date select x;
-                        if (tasks.Count() > 0)
+                        var reports = from x in model.Reports where x.Date_report == DateTime.Today.Date select x;
+                        if (reports.Count() > 0)
                         {
-                            Report? obj = await tasks.FirstOrDefaultAsync();
+                            Report? obj = await reports.FirstOrDefaultAsync();
 
                             return obj as T;
                         }
